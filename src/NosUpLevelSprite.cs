@@ -194,7 +194,7 @@ public class NosUpLevelSprite : UpLevelSpriteCtrl {
             }
             else
             {
-                SetMoneyText("$" + Main.ReturnMoneytxt(cardata.boostLevelMoney[cardata.nowboostLevel]));
+                SetMoneyText("$" + Main.ReturnMoneytxt(cardata.boostLevelMoney[cardata.nowboostLevel + 1]));
             }
         }
         else

@@ -193,12 +193,11 @@ public class RunnerCtrl : MonoBehaviour {
 		int num = 0;
 		int mdis = (int)(Main.GetSingle ().gameRunctrl.car.transform.position.x - 185);
 		num = 0;
-		// Unlike FrashMonstor and ReturnMoney, this level search compares the total distance
-		// against each levelDis without subtracting earlier tiers.
 		for (; num < levellist.Length; num++) {
 			if (mdis < levellist [num].levelDis) {
 				break;
 			}
+			mdis -= levellist [num].levelDis;
 		}
 		// Past the last tier, the last level's lists are used.
 		if (num >= levellist.Length) {

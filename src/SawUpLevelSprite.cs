@@ -128,11 +128,11 @@ public class SawUpLevelSprite : UpLevelSpriteCtrl
 					// price.
 					if(Main.GetSingle().money > cardata.weaponLevelMoney[0])
 					{
-						cardata.weaponUnlock[0] = true;
 						cardata.weaponEquip = true;
 						// Relocks whatever level nowweaponLevel still points at before it moves to
 						// 0.
 						cardata.weaponUnlock[cardata.nowweaponLevel] = false;
+						cardata.weaponUnlock[0] = true;
 						Main.GetSingle().money-=cardata.weaponLevelMoney[0];
 						Main.GetSingle().PlaySoundEffect("money",1,1f,0f,0);
 						Main.GetSingle().PlaySoundEffect("instal",1,1f,0f,0);
