@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-	public static readonly string[] LevelNames = { "Desert Road", "Old Farm", "Ghost Town", "Canyon", "Rail Yard", "Harbour", "Downtown", "City Gate" };
+	public static readonly string[] LevelNames = { "Level 1 - Desert Road", "Level 2 - Old Farm", "Level 3 - Ghost Town", "Level 4 - Canyon", "Level 5 - Rail Yard", "Level 6 - Harbour", "Level 7 - Downtown", "Level 8 - City Gate" };
 
 	public static void Register()
 	{

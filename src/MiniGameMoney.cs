@@ -20,7 +20,6 @@ public class MiniGameMoney : MonoBehaviour {
 		MiniGameCtrl miniGame = Main.GetSingle().miniGame;
 		miniGame.money += miniGame.howmach;
 		miniGame.PlayEatEffect();
-		Main.GetSingle().PlaySoundEffect2("eat");
 		gameObject.SetActive(false);
 	}
 

@@ -314,6 +314,7 @@ namespace Holoville.HOTween
 			while (!killed && current < items.Count)
 			{
 				float left = items[current].Advance(dt);
+				if (items[current].killed && !items[current].complete) break;
 				if (!items[current].complete) return;
 				current++;
 				dt = Math.Max(left, 0);

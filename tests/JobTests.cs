@@ -8,7 +8,8 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job01_MainMenuSendsEachModeToItsFirstScene()
 	{
-		Assert.True(main.showfps && main.timeManager);
+		Do("wait 1");
+		Assert.InRange(main.showfps.f_Fps, 45, 55);
 		Do("tap story", "wait 1");
 		Assert.Equal(("map", Main.STORY), (Scene, main.mode));
 		Do("tap menu", "wait 1", "tap championship", "wait 1");
@@ -35,7 +36,7 @@ public class JobTests : GameTest
 		Drive(9);
 		Do("wait 6", "tap ok", "wait 1");
 		MapCtrl map = main.mapCtrl;
-		Assert.Equal(("map", "Old Farm"), (Scene, Text("levelname")));
+		Assert.Equal(("map", "Level 2 - Old Farm"), (Scene, Text("levelname")));
 		Assert.Equal(0f, map.levels[1].point[2].localScale.x);
 		Assert.False(Shows("garage"));
 		Do("wait 5");
