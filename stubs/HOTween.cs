@@ -10,7 +10,7 @@ using Holoville.HOTween.Plugins;
 
 namespace Holoville.HOTween
 {
-	public enum EaseType { Linear, EaseInSine, EaseOutSine, EaseInOutSine, EaseOutQuart, EaseInExpo, EaseOutExpo, EaseInBack, EaseOutBack, EaseOutElastic }
+	public enum EaseType { Linear, EaseInOutSine, EaseOutQuart, EaseInExpo, EaseOutExpo, EaseInBack, EaseOutBack, EaseOutElastic }
 	public enum LoopType { Restart, Yoyo, YoyoInverse, Incremental }
 	public enum UpdateType { Update, TimeScaleIndependentUpdate }
 
@@ -97,7 +97,6 @@ namespace Holoville.HOTween
 		}
 		public TweenParms Ease(EaseType e) { ease = e; return this; }
 		public TweenParms Delay(float seconds) { delay = seconds; return this; }
-		public TweenParms Loops(int count) { loops = count; return this; }
 		public TweenParms Loops(int count, LoopType type) { loops = count; loopType = type; return this; }
 		public TweenParms OnStart(Action callback) { onStart = callback; return this; }
 		public TweenParms OnComplete(Action callback) { onComplete = callback; return this; }
@@ -256,8 +255,6 @@ namespace Holoville.HOTween
 			switch (e)
 			{
 				case EaseType.Linear: return t;
-				case EaseType.EaseInSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-				case EaseType.EaseOutSine: return (float)Math.Sin(t * Math.PI / 2);
 				case EaseType.EaseInOutSine: return (float)(1 - Math.Cos(t * Math.PI)) / 2;
 				case EaseType.EaseInExpo: return t <= 0 ? 0 : (float)Math.Pow(2, 10 * (t - 1));
 				case EaseType.EaseOutExpo: return t >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * t);

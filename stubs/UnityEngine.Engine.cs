@@ -62,8 +62,7 @@ namespace UnityEngine
 			Physics2D.Clear();
 			pendingLevel = null;
 			Time.timeScale = 1;
-			Time.time = Time.realtimeSinceStartup = fixedTime = 0;
-			Time.frameCount = 0;
+			Time.time = fixedTime = 0;
 			Random.seed = 0;
 			Input.acceleration = Vector3.zero;
 			Application.loadedLevelName = "";
@@ -99,7 +98,6 @@ namespace UnityEngine
 		public static void Frame(float dt)
 		{
 			Time.unscaledDeltaTime = dt;
-			Time.realtimeSinceStartup += dt;
 			RunStarts();
 			float target = Time.time + dt * Time.timeScale;
 			while (fixedTime + FixedStep <= target + 1e-5f)
@@ -127,7 +125,6 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 			foreach (MonoBehaviour b in Live()) Call(b, "LateUpdate");
 			FlushDestroy();
-			Time.frameCount++;
 			if (pendingLevel != null)
 			{
 				string level = pendingLevel;
@@ -374,11 +371,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		static float scale = 1;
-		internal static float unscaled;
 		public static float time { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
-		public static int frameCount { get; internal set; }
-		public static float fixedDeltaTime { get { return Engine.FixedStep; } }
 		/// <summary>In FixedUpdate it is the fixed step, as in Unity.</summary>
 		public static float deltaTime
 		{
@@ -386,7 +379,7 @@ namespace UnityEngine
 			internal set { scaled = value; }
 		}
 		static float scaled;
-		public static float unscaledDeltaTime { get { return unscaled; } internal set { unscaled = value; } }
+		public static float unscaledDeltaTime { get; internal set; }
 		public static float timeScale { get { return scale; } set { scale = value < 0 ? 0 : value; } }
 	}
 

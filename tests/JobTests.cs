@@ -351,8 +351,8 @@ public class JobTests : GameTest
 		Assert.Contains("sound: hitroad", log);
 		run.car.wheels[0].transform.Rotate(0, 0, 30);
 		Do("wait 0.1");
-		Assert.Equal(run.car.wheels[0].transform.localRotation, run.car.transform.Find("hubcap").localRotation);
-		Assert.Equal(0.3f, run.car.transform.Find("spring").localScale.x, 3);
+		Assert.Equal(run.car.wheels[0].transform.localRotation, GameObject.Find("hubcap").transform.localRotation);
+		Assert.Equal(0.3f, GameObject.Find("spring").transform.localScale.x, 3);
 		Assert.Equal(30, GameObject.Find("dune").transform.position.x);
 		Assert.Equal("bg", GameObject.Find("sky").renderer.sortingLayerName);
 	}
