@@ -23,7 +23,8 @@ public class AttackMenu : MonoBehaviour {
 			// Paid as the win menu pays: distance times distanMoney over 4, plus kills.
 			pay = (int)(run.gameRunUi.distan * run.distanMoney / 4.0f + run.monsterKill);
 			string tag = "story.txt?tag=" + Application.loadedLevelName + "maxdistance";
-			if (!ES2.Exists(tag) || ES2.Load<float>(tag) < run.gameRunUi.distan)
+			// GameRunCtrl.Start writes this tag on the level's first run.
+			if (ES2.Load<float>(tag) < run.gameRunUi.distan)
 			{
 				ES2.Save(run.gameRunUi.distan, tag);
 			}

@@ -90,9 +90,9 @@ namespace UnityEngine
 		internal static void RequestLevel(string name) { pendingLevel = name; }
 
 		/// <summary>Runs frames of the given length until that much real time has passed.</summary>
-		public static void Step(float seconds, float frame = FixedStep)
+		public static void Step(float seconds)
 		{
-			for (float t = 0; t < seconds - 1e-4f; t += frame) Frame(frame);
+			for (float t = 0; t < seconds - 1e-4f; t += FixedStep) Frame(FixedStep);
 		}
 
 		public static void Frame(float dt)
@@ -123,7 +123,6 @@ namespace UnityEngine
 				if (c.waitUntil <= Time.time) c.Step();
 			}
 			coroutines.RemoveAll(c => c.done);
-			foreach (MonoBehaviour b in Live()) Call(b, "LateUpdate");
 			FlushDestroy();
 			if (pendingLevel != null)
 			{
