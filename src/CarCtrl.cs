@@ -24,9 +24,6 @@ public class CarCtrl : MonoBehaviour {
 	public float engineForce;
 	public float gearbox;
 	public float grip;
-	// Fuel burnt per second of gas; nitro pushes this many times harder than the engine.
-	public float fuelUse = 1;
-	public float boostPower = 1;
 
 	public void FixData()
 	{
@@ -34,6 +31,12 @@ public class CarCtrl : MonoBehaviour {
 		fuel = data.firstgas + data.addgas * data.nowgasLevel;
 		boostTime = data.firstTime + data.addTime * data.nowboostLevel;
 		gunNumber = data.firstGun + data.addGun * data.nowgunLevel;
+		// After a restart Main.Load gives nowcarData only the car's name and levels; the bonus run
+		// only shows the car, so it needs none of the figures below.
+		if (data.engineLevelData == null)
+		{
+			return;
+		}
 		engineForce = data.engineLevelData[data.nowengineLevel];
 		gearbox = data.gearboxLevelData[data.nowgearboxLevel];
 		grip = data.wheelLevelData[data.nowwheelLevel];
@@ -79,11 +82,11 @@ public class CarCtrl : MonoBehaviour {
 		if (gaspress == 1)
 		{
 			push += engineForce * grip;
-			fuel -= fuelUse * Time.deltaTime;
+			fuel -= Time.deltaTime;
 		}
 		if (boosCanUse && boostOpen && boostTime > 0)
 		{
-			push += engineForce * grip * boostPower;
+			push += engineForce * grip;
 			boostTime -= Time.deltaTime;
 		}
 		// The gearbox sets the top speed; nitro may pass it.

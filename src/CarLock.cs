@@ -53,9 +53,8 @@ public class CarLock : MonoBehaviour
 			string t1 = Main.ReturnDateS(GetUnixTime()-PlayerPrefs.GetInt("saletime"));
 			
 			
-			// Money is deducted before the save so the unlocked state and the new balance are
-			// written together on the next SaveAllData.
-			Main.GetSingle().money -= car.money;
+			// Money is deducted and saved together with the unlocked car.
+			Main.GetSingle().AddMoney(-car.money);
 			Main.GetSingle().PlaySoundEffect("money",1,1,0,0);
 			car.isUnlock = true;
 			car.SaveData("story.txt");

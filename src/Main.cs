@@ -193,6 +193,13 @@ public class Main : MonoBehaviour
 
     public void Save()
     {
+        PlayerPrefs.SetString("music", isMusicOn.ToString());
+        PlayerPrefs.SetString("sound", isSoundOn.ToString());
+        // Championship money and car stay in memory and cp.txt; the story save is left as it was.
+        if (GetSingle().mode == Main.CHAMPIONSHIP)
+        {
+            return;
+        }
 
         string filename = "story.txt";
         if (GetSingle().mode == Main.ENDLESS)
@@ -207,11 +214,6 @@ public class Main : MonoBehaviour
         {
             ES2.Save(this.nowcarData.carName, filename + "?tag=carname");
         }
-
-
-
-        PlayerPrefs.SetString("music", isMusicOn.ToString());
-        PlayerPrefs.SetString("sound", isSoundOn.ToString());
 
     }
 

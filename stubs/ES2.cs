@@ -28,12 +28,12 @@ public static class ES2
 		return raw.Length == 0 ? new T[0] : raw.Split(',').Select(s => (T)Parse(s, typeof(T))).ToArray();
 	}
 
-	/// <summary>True for a saved tag of that file, or for the file itself when no tag is given.</summary>
+	/// <summary>True for a saved tag of that file.</summary>
 	public static bool Exists(string path)
 	{
 		string file, tag;
 		Split(path, out file, out tag);
-		return tag == null ? File.Exists(Path.Combine(Engine.SaveFolder, file)) : Read(file).ContainsKey(tag);
+		return Read(file).ContainsKey(tag);
 	}
 
 	static string Raw(string path)

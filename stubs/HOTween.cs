@@ -11,7 +11,7 @@ using Holoville.HOTween.Plugins;
 namespace Holoville.HOTween
 {
 	public enum EaseType { Linear, EaseInOutSine, EaseOutQuart, EaseInExpo, EaseOutExpo, EaseInBack, EaseOutBack, EaseOutElastic }
-	public enum LoopType { Restart, Yoyo, YoyoInverse, Incremental }
+	public enum LoopType { Restart, YoyoInverse, Incremental }
 	public enum UpdateType { Update, TimeScaleIndependentUpdate }
 
 	public static class HOTween
@@ -181,7 +181,7 @@ namespace Holoville.HOTween
 			return -1;
 		}
 
-		bool Backwards { get { return (parms.loopType == LoopType.YoyoInverse || parms.loopType == LoopType.Yoyo) && loopsDone % 2 == 1; } }
+		bool Backwards { get { return parms.loopType == LoopType.YoyoInverse && loopsDone % 2 == 1; } }
 
 		void Begin()
 		{

@@ -8,7 +8,6 @@ public class tk2dSpriteCollectionData : Component
 
 public class tk2dSpriteDefinition
 {
-	public string name;
 	/// <summary>Blank placeholder art: every sprite is one unit square.</summary>
 	public Bounds GetUntrimmedBounds() { return new Bounds(Vector3.zero, new Vector3(1, 1, 0)); }
 }
@@ -20,7 +19,7 @@ public class tk2dSprite : Component
 	public Color color = Color.white;
 	public Vector3 scale = Vector3.one;
 
-	public tk2dSpriteDefinition CurrentSprite { get { return new tk2dSpriteDefinition { name = spriteName }; } }
+	public tk2dSpriteDefinition CurrentSprite { get { return new tk2dSpriteDefinition(); } }
 	public void SetSprite(string name) { spriteName = name; }
 	public void SetSprite(tk2dSpriteCollectionData collection, string name)
 	{
@@ -48,13 +47,13 @@ public class tk2dButton : Component
 	/// <summary>The host's part: the finger goes down on the button.</summary>
 	public void Press()
 	{
-		if (ButtonDownEvent != null) ButtonDownEvent(this);
+		if (ButtonDownEvent != null) Engine.Guard(() => ButtonDownEvent(this));
 	}
 
 	/// <summary>The host's part: the finger lifts off the button.</summary>
 	public void Release()
 	{
-		if (ButtonUpEvent != null) ButtonUpEvent(this);
-		if (ButtonPressedEvent != null) ButtonPressedEvent(this);
+		if (ButtonUpEvent != null) Engine.Guard(() => ButtonUpEvent(this));
+		if (ButtonPressedEvent != null) Engine.Guard(() => ButtonPressedEvent(this));
 	}
 }

@@ -174,8 +174,21 @@ namespace UnityEngine
 		internal static object Call(MonoBehaviour b, string name, object arg = null)
 		{
 			MethodInfo m = FindMethod(b.GetType(), name);
-			if (m == null) return null;
-			return m.Invoke(b, m.GetParameters().Length == 0 ? null : new object[] { arg });
+			object r = null;
+			if (m != null) Guard(() => r = m.Invoke(b, m.GetParameters().Length == 0 ? null : new object[] { arg }));
+			return r;
+		}
+
+		/// <summary>Runs a script's code; as in Unity, an exception is logged and the game goes on.</summary>
+		internal static void Guard(Action run)
+		{
+			try { run(); }
+			catch (Exception e)
+			{
+				if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+				string[] trace = (e.StackTrace ?? "").Split('\n');
+				Debug.LogError(e.GetType().Name + ": " + e.Message + " " + (trace.FirstOrDefault(l => l.Contains(".cs:")) ?? trace[0]).Trim());
+			}
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)
@@ -385,7 +398,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; }
-		public static string persistentDataPath { get { return Engine.SaveFolder; } }
 		/// <summary>The scene is built at the end of this frame.</summary>
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
 	}

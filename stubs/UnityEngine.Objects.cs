@@ -114,7 +114,7 @@ namespace UnityEngine
 				MethodInfo m = c is MonoBehaviour ? Engine.FindMethod(c.GetType(), methodName) : null;
 				if (m == null || c.destroyed) continue;
 				found = true;
-				m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { arg });
+				Engine.Guard(() => m.Invoke(c, m.GetParameters().Length == 0 ? null : new object[] { arg }));
 			}
 			if (!found && require) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			return found;
@@ -234,7 +234,9 @@ namespace UnityEngine
 
 		internal void Step()
 		{
-			if (!routine.MoveNext()) { done = true; return; }
+			bool more = false;
+			Engine.Guard(() => more = routine.MoveNext());
+			if (!more) { done = true; return; }
 			WaitForSeconds w = routine.Current as WaitForSeconds;
 			waitUntil = w == null ? -1 : Time.time + w.seconds;
 		}

@@ -37,8 +37,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float pitch = 1;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
 	}
 }

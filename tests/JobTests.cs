@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -353,7 +354,8 @@ public class JobTests : GameTest
 		Do("wait 0.1");
 		Assert.Equal(run.car.wheels[0].transform.localRotation, GameObject.Find("hubcap").transform.localRotation);
 		Assert.Equal(0.3f, GameObject.Find("spring").transform.localScale.x, 3);
-		Assert.Equal(30, GameObject.Find("dune").transform.position.x);
+		List<Vector2> dune = Find<dao>().t.pathVerts;
+		Assert.Equal(0, dune[0].x + dune[2].x);
 		Assert.Equal("bg", GameObject.Find("sky").renderer.sortingLayerName);
 	}
 

@@ -88,6 +88,41 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void ACarBoughtIsPaidForInTheSaveAtOnce()
+	{
+		StoryGarage();
+		Do("tap right", "wait 1", "tap buy");
+		Restart();
+		StoryGarage();
+		Do("tap right", "wait 1");
+		Assert.Equal((1001001000 - 50000, true), (main.money, Car.isUnlock));
+	}
+
+	[Fact]
+	public void ChampionshipLeavesTheStorySaveAloneButKeepsTheSoundSetting()
+	{
+		ChampionshipGarage(2);
+		Do("tap map", "wait 2", "tap menu", "wait 2", "tap sound", "wait 1");
+		Restart();
+		StoryGarage();
+		Assert.Equal((1001001000, "mini", false), (main.money, Car.carName, main.isSoundOn));
+	}
+
+	[Fact]
+	public void BonusRunOpensAfterARestartBeforeAnyGarage()
+	{
+		StoryGarage();
+		Do("tap map", "wait 1");
+		ES2.Save(2, "story.txt?tag=nowlevel");
+		Restart();
+		Do("tap story", "wait 1", "tap garage", "wait 2", "tap gotit", "tilt 0.5", "wait 30");
+		int bonus = main.miniGame.money;
+		Do("tap ok", "wait 1");
+		Assert.Equal(("carselect", 1001001000 + bonus), (Scene, main.money));
+		Assert.True(bonus > 0);
+	}
+
+	[Fact]
 	public void AdsSkipStoryLevelZeroAndRemovedAds()
 	{
 		Do("tap story", "wait 1");
