@@ -102,9 +102,8 @@ public class CarData  {
         }
 
 		if (!ES2.Exists(loadfile + "?tag=" + carName + "isunlock")) {
-			// SaveData is called without loadfile, so it picks story.txt or endless.txt by mode
-			// itself; a custom loadfile in story mode would be checked but not written.
-			SaveData();
+			// The defaults go to the file they are read back from.
+			SaveData(loadfile);
 		}
 		isUnlock = ES2.Load<bool>(loadfile + "?tag=" + carName +	"isunlock");
 

@@ -172,9 +172,7 @@ public class CarModule : MonoBehaviour
 			Holoville.HOTween.HOTween.To(titleText,0,new Holoville.HOTween.TweenParms().Prop("FontColorBottom",ReturnColor(150,150,150,255)));
 		}
 		
-		// Read right after starting a 0.5 s tween, so with animation this stores the outline's
-		// colour before the fade, not the target.
-		oldOutLineColor = outline.color ;
+		oldOutLineColor = ReturnColor(255,255,255,255);
 	}
 	
 	/// <summary>
@@ -199,7 +197,7 @@ public class CarModule : MonoBehaviour
 		
 		Holoville.HOTween.HOTween.To(titleText,0.5f,new Holoville.HOTween.TweenParms().Prop("FontColorTop",ReturnColor(255,255,255,255)));
 		Holoville.HOTween.HOTween.To(titleText,0.5f,new Holoville.HOTween.TweenParms().Prop("FontColorBottom",ReturnColor(255,255,255,255)));
-		oldOutLineColor = outline.color ;
+		oldOutLineColor = ReturnColor(150,150,150,255);
 	}
 				
 	/// <summary>
@@ -241,7 +239,7 @@ public class CarModule : MonoBehaviour
 			Holoville.HOTween.HOTween.To(titleText,0,new Holoville.HOTween.TweenParms().Prop("FontColorBottom",ReturnColor(255,255,255,255)));
 		}
 
-		oldOutLineColor = outline.color ;
+		oldOutLineColor = ReturnColor(255,255,255,255);
 	}
 
 	

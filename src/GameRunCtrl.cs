@@ -154,7 +154,7 @@ public class GameRunCtrl : MonoBehaviour
                     if (carCamera.transform.position.x - breakBoxlist[i].transform.position.x > 29)
                     {
                         Destroy(breakBoxlist[i]);
-                        breakBoxlist.RemoveAt(i);
+                        breakBoxlist.RemoveAt(i--);
                     }
                 }
 

@@ -36,8 +36,9 @@ public class GunUpLevelSprite : UpLevelSpriteCtrl
         {
             if (cardata.gunUnlock) {
 				// Championship cancel refunds every level bought so far, including index 0, the
-				// purchase price. With nowgunLevel 2 it returns gunLevelMoney[0] + [1] + [2].
-				for(int i = 0; i <= cardata.nowgunLevel; i++)
+				// purchase price, which the tank never paid. With nowgunLevel 2 it returns
+				// gunLevelMoney[0] + [1] + [2].
+				for(int i = cardata.carName == "tank" ? 1 : 0; i <= cardata.nowgunLevel; i++)
 				{
 					Main.GetSingle().money += cardata.gunLevelMoney[i];	
 				}

@@ -73,6 +73,7 @@ public class Main : MonoBehaviour
     public static string ReturnTimeS(float i)
     {
         string returntxt;
+        i = (int)(i + 0.5f);
         int second = (int)(i / 60);
         float millSecond = i - (second * 60);
         returntxt = second.ToString("00") + ":" + millSecond.ToString("00");
@@ -82,7 +83,7 @@ public class Main : MonoBehaviour
     {
         string returntxt;
         int Hour = (int)(i / 3600);
-        float millSecond = i - Hour / 60;
+        float millSecond = i - Hour * 3600;
         returntxt = Hour.ToString("00") + ":" + millSecond.ToString("00");
         return returntxt;
     }

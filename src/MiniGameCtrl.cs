@@ -294,6 +294,7 @@ public class MiniGameCtrl : MonoBehaviour {
 		}
 		else
 		{
+			dollList.Remove(other.gameObject);
 			Destroy(other.gameObject);
 		}
 		

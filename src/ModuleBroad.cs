@@ -48,7 +48,7 @@ public class ModuleBroad : MonoBehaviour {
 		transform.localPosition=new Vector3(0,-25,-1);
 		blackBg.color=new Color(0,0,0,0);
 		Main.GetSingle().carselect.MainViewMove(new Vector3 (0,25,0),Holoville.HOTween.EaseType.EaseOutBack);
-		HOTween.To(blackBg,0.6f,new TweenParms().Prop("color", new Color (0,0,0,0)));
+		HOTween.To(blackBg,0.6f,new TweenParms().Prop("color", new Color (0,0,0,0.5f)));
 		HOTween.To(transform,0.6f,new TweenParms().Prop("localPosition", new Vector3 (0,0,0)).Ease(Holoville.HOTween.EaseType.EaseOutBack));
 	}
 	public void  HideOver (){

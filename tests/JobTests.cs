@@ -96,7 +96,9 @@ public class JobTests : GameTest
 	public void Job07_EngineBoardBuysOnceThenSwitchesFree()
 	{
 		StoryGarage();
-		Do("tap engine", "wait 1", "tap v12");
+		Do("tap engine", "wait 1");
+		Assert.True(GameObject.Find("engineboard").GetComponent<ModuleBroad>().blackBg.color.a > 0);
+		Do("tap v12");
 		Assert.Equal(0, Car.nowengineLevel);
 		Do("tap v8", "tap v6", "tap v8");
 		Assert.Equal((1001001000 - 2000, 1), (main.money, Car.nowengineLevel));
