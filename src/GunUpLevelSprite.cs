@@ -36,8 +36,8 @@ public class GunUpLevelSprite : UpLevelSpriteCtrl
         {
             if (cardata.gunUnlock) {
 				// Championship cancel refunds every level bought so far, including index 0, the
-				// purchase price, which the tank never paid. With nowgunLevel 2 it returns
-				// gunLevelMoney[0] + [1] + [2].
+				// purchase price, except for the tank, which never paid it. With nowgunLevel 2 it
+				// returns gunLevelMoney[0] + [1] + [2].
 				for(int i = cardata.carName == "tank" ? 1 : 0; i <= cardata.nowgunLevel; i++)
 				{
 					Main.GetSingle().money += cardata.gunLevelMoney[i];	
