@@ -64,28 +64,22 @@ public class Main : MonoBehaviour
     /// </summary>
     public static string ReturnTime(float i)
     {
-        string returntxt;
-        int second = (int)(i / 60);
-        float millSecond = i - (second * 60);
-        returntxt = second.ToString("00") + ":" + millSecond.ToString("00.00");
-        return returntxt;
+        int minute = (int)(i / 60);
+        float second = i - (minute * 60);
+        return minute.ToString("00") + ":" + second.ToString("00.00");
     }
     public static string ReturnTimeS(float i)
     {
-        string returntxt;
         i = (int)(i + 0.5f);
-        int second = (int)(i / 60);
-        float millSecond = i - (second * 60);
-        returntxt = second.ToString("00") + ":" + millSecond.ToString("00");
-        return returntxt;
+        int minute = (int)(i / 60);
+        float second = i - (minute * 60);
+        return minute.ToString("00") + ":" + second.ToString("00");
     }
     public static string ReturnDateS(float i)
     {
-        string returntxt;
         int Hour = (int)(i / 3600);
-        float millSecond = i - Hour * 3600;
-        returntxt = Hour.ToString("00") + ":" + millSecond.ToString("00");
-        return returntxt;
+        float second = i - Hour * 3600;
+        return Hour.ToString("00") + ":" + second.ToString("00");
     }
 
     public static Main GetSingle()
@@ -223,12 +217,12 @@ public class Main : MonoBehaviour
     {
         if (isSoundOn)
         {
-            AudioObject tempplayeagmset = AudioController.Play(maudioid, mvolume, mdelay, mstartime);
+            AudioObject audioObject = AudioController.Play(maudioid, mvolume, mdelay, mstartime);
 
             // Pitch is applied only when Play returned an audio object.
-            if (tempplayeagmset)
+            if (audioObject)
             {
-                tempplayeagmset.audio.pitch = mpitch;
+                audioObject.audio.pitch = mpitch;
             }
         }
     }
@@ -238,7 +232,7 @@ public class Main : MonoBehaviour
 
         if (isSoundOn)
         {
-            AudioObject tempplayeagmset = AudioController.Play(maudioid);
+            AudioController.Play(maudioid);
         }
 
     }
