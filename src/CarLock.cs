@@ -30,14 +30,13 @@ public class CarLock : MonoBehaviour
 
 
 	/// <summary>
-	/// Seconds since 1970 in UTC, truncated to int. Ticks are 100 ns, so dividing by 10,000,000
-	/// gives whole seconds.
+	/// Seconds since 1970 in UTC, truncated to int.
 	/// </summary>
 	private static int GetUnixTime()
 	{
 		long seconds = DateTime.UtcNow.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks;
 		// strip milliseconds
-		seconds /= 10000000;
+		seconds /= TimeSpan.TicksPerSecond;
 		return (int)seconds;
 	}
 

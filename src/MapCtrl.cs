@@ -189,9 +189,9 @@ public class MapCtrl : MonoBehaviour {
 	/// </summary>
 	static int GetUnixTime()
     {
-        var timeSpan = (DateTime.UtcNow.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks);
-        timeSpan /= TimeSpan.TicksPerSecond;
-        return (int)timeSpan;
+        var seconds = (DateTime.UtcNow.Ticks - DateTime.Parse("01/01/1970 00:00:00").Ticks);
+        seconds /= TimeSpan.TicksPerSecond;
+        return (int)seconds;
     }
 	
 	public void ShowLan()

@@ -12,9 +12,9 @@ public class SceneChange : MonoBehaviour
     bool hasload = false;
     public static void ChangeScene(string scenename)
     {
-        var temptosendCarData = (GameObject)Instantiate(Resources.Load("changepage"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
-        temptosendCarData.GetComponent<SceneChange>().changename = scenename;
-        temptosendCarData.GetComponent<SceneChange>().StarChange();
+        var changePage = (GameObject)Instantiate(Resources.Load("changepage"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
+        changePage.GetComponent<SceneChange>().changename = scenename;
+        changePage.GetComponent<SceneChange>().StarChange();
 
     }
     public GameObject messtaget;
@@ -26,11 +26,11 @@ public class SceneChange : MonoBehaviour
     /// </summary>
     public static void ChangeSceneWithFun(string scenename, string fun, GameObject targe)
     {
-        var temptosendCarData = (GameObject)Instantiate(Resources.Load("changepage"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
-        temptosendCarData.GetComponent<SceneChange>().changename = scenename;
-        temptosendCarData.GetComponent<SceneChange>().messtaget = targe;
-        temptosendCarData.GetComponent<SceneChange>().messfun = fun;
-        temptosendCarData.GetComponent<SceneChange>().StarChangeWithfun();
+        var changePage = (GameObject)Instantiate(Resources.Load("changepage"), new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
+        changePage.GetComponent<SceneChange>().changename = scenename;
+        changePage.GetComponent<SceneChange>().messtaget = targe;
+        changePage.GetComponent<SceneChange>().messfun = fun;
+        changePage.GetComponent<SceneChange>().StarChangeWithfun();
 
     }
     void StarChangeWithfun()
