@@ -249,11 +249,7 @@ public class CarModule : MonoBehaviour
 	// Color Set Component function 
 	public Color ReturnColor(int r , int g, int b, int a)
 	{
-		float v0 = r/255.0f;
-		float v1 = g/255.0f;
-		float v2 = b/255.0f;
-		float v3 = a/255.0f;
-		return new Color(v0,v1,v2,v3);
+		return new Color(r/255.0f,g/255.0f,b/255.0f,a/255.0f);
 	}
 	
 }
