@@ -190,20 +190,19 @@ public class RunnerCtrl : MonoBehaviour {
 		Debug.Log (p0);
 		Debug.Log (p1);
 		bool isAward = false;
-		int num = 0;
+		int tier = 0;
 		int mdis = (int)(Main.GetSingle ().gameRunctrl.car.transform.position.x - 185);
-		num = 0;
-		for (; num < levellist.Length; num++) {
-			if (mdis < levellist [num].levelDis) {
+		for (; tier < levellist.Length; tier++) {
+			if (mdis < levellist [tier].levelDis) {
 				break;
 			}
-			mdis -= levellist [num].levelDis;
+			mdis -= levellist [tier].levelDis;
 		}
 		// Past the last tier, the last level's lists are used.
-		if (num >= levellist.Length) {
-			num = levellist.Length - 1;
+		if (tier >= levellist.Length) {
+			tier = levellist.Length - 1;
 		}
-		if (levellist [num].levelitemList.Length == 0) {
+		if (levellist [tier].levelitemList.Length == 0) {
 			return;
 		}
 		while (p0.x < p1.x - 30) {
@@ -219,7 +218,7 @@ public class RunnerCtrl : MonoBehaviour {
 				}
 				awardprobability -= subValue;
 			} else {
-				Instantiate (levellist [num].levelitemList [Random.Range (0, levellist [num].levelitemList.Length)], p0, Quaternion.Euler (0, 0, 0));
+				Instantiate (levellist [tier].levelitemList [Random.Range (0, levellist [tier].levelitemList.Length)], p0, Quaternion.Euler (0, 0, 0));
 			}
 			p0.x += 30;
 		}
@@ -230,19 +229,18 @@ public class RunnerCtrl : MonoBehaviour {
 	void FrashMonstor(Vector2 p0,Vector2 p1)
 	{
 		bool isAward = false;
-		int num = 0;
+		int tier = 0;
 		int mdis = (int)(Main.GetSingle ().gameRunctrl.car.transform.position.x - 185);
-		num = 0;
-		for (; num < levellist.Length; num++) {
-			if (mdis < levellist [num].levelDis) {
+		for (; tier < levellist.Length; tier++) {
+			if (mdis < levellist [tier].levelDis) {
 				break;
 			}
-			mdis -= levellist [num].levelDis;
+			mdis -= levellist [tier].levelDis;
 		}
-		if (num >= levellist.Length) {
-			num = levellist.Length - 1;
+		if (tier >= levellist.Length) {
+			tier = levellist.Length - 1;
 		}
-		if (levellist [num].monstorList.Length == 0) {
+		if (levellist [tier].monstorList.Length == 0) {
 			return;
 		}
 		Vector2 direct = p1-p0;
@@ -257,7 +255,7 @@ public class RunnerCtrl : MonoBehaviour {
 				}
 				awardprobability -= subValue;
 			} else {
-				Instantiate (levellist [num].monstorList [Random.Range (0, levellist [num].monstorList.Length)], p0+direct.normalized*i, Quaternion.Euler (0, 0, 0));
+				Instantiate (levellist [tier].monstorList [Random.Range (0, levellist [tier].monstorList.Length)], p0+direct.normalized*i, Quaternion.Euler (0, 0, 0));
 			}
 		}
 	}
