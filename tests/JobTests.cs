@@ -3,11 +3,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One short test for each job of ../shared/JOBS.md, through the host's scenes and commands.</summary>
+/// <summary>One short test for each thing a player does, through the host's scenes and commands.</summary>
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_MainMenuSendsEachModeToItsFirstScene()
+	public void MainMenuSendsEachModeToItsFirstScene()
 	{
 		Do("wait 1");
 		Assert.InRange(main.showfps.f_Fps, 45, 55);
@@ -20,7 +20,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_OptionsAreKeptAcrossRestarts()
+	public void OptionsAreKeptAcrossRestarts()
 	{
 		Do("tap music", "tap sound");
 		Assert.Contains("music stops", log);
@@ -30,7 +30,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_MapRevealsTheNewSealAndPathAfterAWin()
+	public void MapRevealsTheNewSealAndPathAfterAWin()
 	{
 		StoryGarage();
 		StartRace();
@@ -50,7 +50,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_ChampionshipMapPicksALevelAndShowsItsBestTime()
+	public void ChampionshipMapPicksALevelAndShowsItsBestTime()
 	{
 		Do("tap championship", "wait 1");
 		Assert.Equal("You Time:\nNO RECORD", main.mapCtrl.levelNameText.Text);
@@ -63,7 +63,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_GarageBrowsesTheCarsAndLeaves()
+	public void GarageBrowsesTheCarsAndLeaves()
 	{
 		StoryGarage();
 		Assert.Equal("$1,001,001,000", Text("money"));
@@ -79,7 +79,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_BuyingALockedCarPaysAndUnlocksIt()
+	public void BuyingALockedCarPaysAndUnlocksIt()
 	{
 		StoryGarage();
 		Do("tap right", "wait 1", "tap buy", "wait 1");
@@ -93,7 +93,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_EngineBoardBuysOnceThenSwitchesFree()
+	public void EngineBoardBuysOnceThenSwitchesFree()
 	{
 		StoryGarage();
 		Do("tap engine", "wait 1");
@@ -110,7 +110,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_WheelBoardBuysOnceThenSwitchesFree()
+	public void WheelBoardBuysOnceThenSwitchesFree()
 	{
 		StoryGarage();
 		Do("tap wheels", "wait 1", "tap wheel3", "tap wheel2", "tap wheel1", "tap wheel2", "tap wheel3");
@@ -120,7 +120,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_SawIsBoughtFittedAndCancelled()
+	public void SawIsBoughtFittedAndCancelled()
 	{
 		StoryGarage();
 		Do("tap saw", "wait 1", "tap saw2", "tap saw1", "tap saw2");
@@ -133,7 +133,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_GunIsBoughtUpgradedAndRefitted()
+	public void GunIsBoughtUpgradedAndRefitted()
 	{
 		StoryGarage();
 		Do("tap gun", "wait 1", "tap buygun", "tap buygun");
@@ -146,7 +146,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_NitroIsBoughtUpgradedAndCancelled()
+	public void NitroIsBoughtUpgradedAndCancelled()
 	{
 		StoryGarage();
 		Do("tap nitro", "wait 1", "tap buynitro", "tap buynitro");
@@ -158,7 +158,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_ChampionshipGarageKeepsEachLevelsPotAndUpgrades()
+	public void ChampionshipGarageKeepsEachLevelsPotAndUpgrades()
 	{
 		ChampionshipGarage(1);
 		Assert.Equal(("mini", "$3,000"), (Car.carName, Text("money")));
@@ -172,7 +172,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_RaceWaitsForGasThenDrivesWithItsGauges()
+	public void RaceWaitsForGasThenDrivesWithItsGauges()
 	{
 		StoryGarage();
 		Do("tap go", "wait 2");
@@ -190,7 +190,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_PauseMenuResumesRetriesOrLeaves()
+	public void PauseMenuResumesRetriesOrLeaves()
 	{
 		StoryGarage();
 		StartRace();
@@ -205,7 +205,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_RunOutOfSpeedPaysTheAttemptInStoryAndLosesInChampionship()
+	public void RunOutOfSpeedPaysTheAttemptInStoryAndLosesInChampionship()
 	{
 		StoryGarage();
 		StartRace();
@@ -228,7 +228,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_StoryFinishPaysAndTheLastLevelEndsTheStory()
+	public void StoryFinishPaysAndTheLastLevelEndsTheStory()
 	{
 		SeedStory(7, 100);
 		Restart();
@@ -246,7 +246,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_ChampionshipFinishKeepsTheBetterTime()
+	public void ChampionshipFinishKeepsTheBetterTime()
 	{
 		ChampionshipGarage(1);
 		StartRace();
@@ -263,7 +263,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_EndlessRoadGrowsChangesSectionAndPaysByDistance()
+	public void EndlessRoadGrowsChangesSectionAndPaysByDistance()
 	{
 		Do("tap endless", "wait 1");
 		StartRace();
@@ -283,7 +283,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_WeaponsKillZombiesAndKillsArePaid()
+	public void WeaponsKillZombiesAndKillsArePaid()
 	{
 		StoryGarage();
 		Do("tap gun", "wait 1", "tap buygun", "tap ok", "wait 1");
@@ -299,7 +299,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_BonusRunCollectsCoinsAndPaysThem()
+	public void BonusRunCollectsCoinsAndPaysThem()
 	{
 		SeedStory(1, 100);
 		Restart();
@@ -321,7 +321,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_AnAdIsAskedForOnEveryThirdCall()
+	public void AnAdIsAskedForOnEveryThirdCall()
 	{
 		Do("tap endless", "wait 1");
 		main.showads();
@@ -334,7 +334,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_SceneProps()
+	public void RaceScenePropsAreScatteredStreamedAndAttached()
 	{
 		StoryGarage();
 		StartRace();

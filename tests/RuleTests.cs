@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: upgrade trades and refunds, purchases, saves, ads, race ends, pay.</summary>
+/// <summary>The rules play rests on: upgrade trades and refunds, purchases, saves, ads, race ends, pay.</summary>
 public class RuleTests : GameTest
 {
 	[Fact]
